@@ -322,7 +322,7 @@ public class trampoline : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
 
  
       main.ToggleVisible(main.globalarrow,false);
-      main.setglobalclick(true,main.testarea[nr].GetComponent<level>().levelStartSpot,new Vector3(0,4f,0));
+      main.setglobalclick(true,main.testarea[nr].GetComponent<level>().levelStartSpot,new Vector3(0,4f,0), true, Quaternion.Euler(0,0,0), new Vector3(0.7f, 0.7f, 0.7f));
     }
 
     /// <summary>
