@@ -157,7 +157,7 @@ public class Audio : MonoBehaviour
             //update slider
             if (audioSource == bgmusic)
             {
-                volumeSlider.value = audioSource.volume;
+                volumeSlider.SetValueWithoutNotify(audioSource.volume);
             }
             
            

@@ -125,6 +125,7 @@ namespace UnityEngine.UI
 				_value = v; onValueChanged.Invoke(v);
 			}
 		}
+		public void SetValueWithoutNotify(float v) => _value = Mathf.Clamp(v, minValue, maxValue);
 	}
 
 	public class InputField : Selectable
