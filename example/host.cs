@@ -165,7 +165,7 @@ public static class host
     static void type(GameObject go, string text)
     {
         var tmp = go.GetComponent<TMP_InputField>();
-        if (tmp != null) { foreach (var ch in text) tmp.type(ch); return; }
+        if (tmp != null) { tmp.text = ""; foreach (var ch in text) tmp.type(ch); return; }
         var field = go.GetComponent<InputField>() ?? throw new hosterror("no input field at " + go.name);
         field.text = text;
     }

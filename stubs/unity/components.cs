@@ -158,26 +158,36 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { }
 	}
 
-	// Stand-in for Unity's Android bridge: logs the calls.
+	// Stand-in for Unity's Android bridge: no Android here. An object keeps the action, type and
+	// extras it is handed; a started activity is logged with the intent it was handed.
 	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string classname;
-		public AndroidJavaObject(string name, params object[] args) { classname = name; Debug.Log($"AndroidJavaObject new {name}({string.Join(", ", args)})"); }
-		public void Call(string method, params object[] args) => Debug.Log($"AndroidJavaObject {classname}.{method}({string.Join(", ", args)})");
-		public T Call<T>(string method, params object[] args) { Call(method, args); return make<T>(method); }
+		string action, type, title;
+		AndroidJavaObject intent;
+		readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+		public AndroidJavaObject(string name, params object[] args) { classname = name; }
+		public void Call(string method, params object[] args)
+		{
+			if (method == "startActivity") Debug.Log("Android startActivity: " + args[0]);
+		}
+		public T Call<T>(string method, params object[] args)
+		{
+			if (method == "setAction") action = (string)args[0];
+			else if (method == "setType") type = (string)args[0];
+			else if (method == "putExtra") extras[(string)args[0]] = args[1];
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)this : default;
+		}
 		public T CallStatic<T>(string method, params object[] args)
 		{
-			Debug.Log($"AndroidJavaClass {classname}.{method}({string.Join(", ", args)})");
-			return make<T>(method);
+			if (method == "createChooser") return (T)(object)new AndroidJavaObject(classname) { intent = (AndroidJavaObject)args[0], title = (string)args[1] };
+			return default;
 		}
-		public T GetStatic<T>(string field)
-		{
-			Debug.Log($"AndroidJavaClass {classname}.{field}");
-			return typeof(T) == typeof(string) ? (T)(object)field : make<T>(field);
-		}
-		T make<T>(string what) => typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(classname + "." + what) : default;
+		// A static field: its name stands for its value.
+		public T GetStatic<T>(string field) => typeof(T) == typeof(string) ? (T)(object)field : (T)(object)new AndroidJavaObject(classname + "." + field);
 		public void Dispose() { }
-		public override string ToString() => classname;
+		public override string ToString() => intent != null ? $"chooser \"{title}\" of {intent}"
+			: $"{classname} action={action} type={type} extras={{{string.Join(", ", extras.Select(e => e.Key + "=" + e.Value))}}}";
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{
