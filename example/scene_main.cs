@@ -72,6 +72,7 @@ public static class scene_main
         }
 
         ui(main, pc);
+        scene_account.build(main);
         main.Audio = audio(main);
         wire("main");
         var login = UnityEngine.Object.FindObjectsOfType<LOGIN>().First();

@@ -219,7 +219,6 @@ public class LOGIN : MonoBehaviour
         if(www.downloadHandler.text.Substring(0,1) == "0")
         {
             string[]response=www.downloadHandler.text.Split('\t');
-            id.text=response[1];
 
             if(response[1].Length>1)
             {
@@ -424,9 +423,9 @@ public class LOGIN : MonoBehaviour
     {
         main.doprogressive_dynamic=main.doprogressive;
         main.toggle_progressive.interactable = true;
-        main.handle_teachers_contract();
         DBManager.genemptycompleted();
         passwordField.text=username.text=nameField.text=DBManager.username=null;        
+        main.handle_teachers_contract();
         reset();
         StopCoroutine(REFRESH);
 
