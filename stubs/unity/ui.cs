@@ -20,7 +20,11 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction a) => listeners.Add(a);
 		public void RemoveListener(UnityAction a) => listeners.Remove(a);
 		public void RemoveAllListeners() => listeners.Clear();
-		public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+		public void Invoke()
+		{
+			foreach (var l in listeners.ToList())
+				try { l(); } catch (Exception e) { Debug.LogException(e); }
+		}
 		internal override UnityEventBase copy() => (UnityEventBase)Activator.CreateInstance(GetType());
 	}
 
