@@ -156,9 +156,9 @@ public static class host
     {
         var stick = playercontroller.LeftJoystick;
         var at = pointer((Vector2)stick.transform.position + new Vector2(x, y));
-        stick.OnPointerDown(at);
+        each<IPointerDownHandler>(stick.gameObject, h => h.OnPointerDown(at));
         Engine.run(seconds);
-        stick.OnPointerUp(at);
+        each<IPointerUpHandler>(stick.gameObject, h => h.OnPointerUp(at));
         Engine.tick();
     }
 

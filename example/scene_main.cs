@@ -73,6 +73,7 @@ public static class scene_main
 
         ui(main, pc);
         main.Audio = audio(main);
+        scene_world.build(main, pc);
         wire("main");
         var login = UnityEngine.Object.FindObjectsOfType<LOGIN>().First();
         var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
@@ -170,9 +171,9 @@ public static class scene_main
         main.ui_controls = obj("ui_controls", canvas);
         pc.container_1 = obj("container_1", main.ui_controls, -300, -200);
         pc.container_2 = obj("container_2", main.ui_controls, 300, -200);
-        pc.GOjs = obj("joystick", pc.container_2, 0, 0);
+        pc.GOjs = obj("joystick", pc.container_1, 0, 0);
         pc.LeftJoystick = pc.GOjs.AddComponent<FixedJoystick>();
-        pc.GOjump = obj("jumpbutton", pc.container_1);
+        pc.GOjump = obj("jumpbutton", pc.container_2);
         var jump = pc.GOjump.AddComponent<Button>();
         jump.onClick.AddListener(pc.jump);
         jump.onClick.AddListener(main.gamestartpoint.intro.trigger_checked_jump);
