@@ -84,6 +84,7 @@ public static class scene_world
         button("quickjumps", pill, main.quickjumps);
         main.ui_quit = button("ui_quit", pill, main.quit).gameObject;
         var settings = obj("settings", canvas);
+        pill.AddComponent<ui_pill>().settings = settings;
         var uiaudio = add<ui_Audio>("audio", pill);
         uiaudio.settings = settings;
         button("audio", uiaudio.gameObject, uiaudio.togglesettings);
