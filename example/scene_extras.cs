@@ -23,7 +23,6 @@ public static class scene_extras
         foreach (var n in new[] { "_tekst1", "_tekst2", "_tekst3", "_tekst4" })
             typeof(showtestingbuttons).GetField(n).SetValue(testing, add<TMP_InputField>(n, testing.buts));
         foreach (var n in new[] { "input1", "input2", "input3" }) add<TMP_InputField>(n, testing.gameObject);
-        add<sas>("sas", canvas).main = main;
 
         // The TextMesh Pro samples: two validated input fields and the dropdown sample.
         var samples = obj("samples", canvas);
