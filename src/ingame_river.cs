@@ -73,6 +73,7 @@ public class ingame_river : ingame
     public void removeweightless()
     {
         Destroy(playgame.playercontroller.player.GetComponent<ConstantForce>());
+        playgame.playercontroller.weightless = false;
     }
 
     /// <summary>
