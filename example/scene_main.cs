@@ -76,6 +76,7 @@ public static class scene_main
         main.Audio = audio(main);
         scene_extras.build(main);
         scene_world.build(main, pc);
+        scene_irregular.build(main, pc);
         wire("main");
         var login = UnityEngine.Object.FindObjectsOfType<LOGIN>().First();
         var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
