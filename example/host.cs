@@ -46,19 +46,19 @@ public static class host
             switch (verb)
             {
                 case "wait": Engine.run(num(args[0])); return;
-                case "click": click(need(args[0])); break;
+                case "click": click(need(rest)); break;
                 case "call": call(need(args[0]), args[1], args.Length > 2 ? string.Join(" ", args.Skip(2)) : null); break;
-                case "enter": touch(need(args[0]), "OnTriggerEnter", false); break;
-                case "exit": touch(need(args[0]), "OnTriggerExit", false); break;
-                case "land": touch(need(args[0]), "OnCollisionEnter", true); break;
-                case "leave": touch(need(args[0]), "OnCollisionExit", true); break;
+                case "enter": touch(need(rest), "OnTriggerEnter", false); break;
+                case "exit": touch(need(rest), "OnTriggerExit", false); break;
+                case "land": touch(need(rest), "OnCollisionEnter", true); break;
+                case "leave": touch(need(rest), "OnCollisionExit", true); break;
                 case "swipe": swipe(num(args[0]), num(args[1])); break;
                 case "stick": stick(num(args[0]), num(args[1]), num(args[2])); return;
                 case "key": Input.press(Enum.Parse<KeyCode>(args[0], true)); break;
                 case "type": type(need(args[0]), rest.Length > args[0].Length ? rest.Substring(args[0].Length + 1) : ""); break;
                 case "toggle": need(args[0]).GetComponent<Toggle>().isOn = args[1] == "on"; break;
                 case "slide": need(args[0]).GetComponent<Slider>().value = num(args[1]); break;
-                case "show": Console.WriteLine(show(need(args[0]))); return;
+                case "show": Console.WriteLine(show(need(rest))); return;
                 default: Console.WriteLine("unknown command: " + verb); return;
             }
         }
@@ -136,6 +136,7 @@ public static class host
     // The player walks into a trigger or bumps into a body: both sides hear of it, as in Unity.
     static void touch(GameObject go, string message, bool collision)
     {
+        if (!go.activeInHierarchy) throw new hosterror(go.name + " is not active");
         var own = playercollider();
         var other = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
         foreach (var c in go.GetComponents<MonoBehaviour>().ToList())
