@@ -46,19 +46,19 @@ public static class host
             switch (verb)
             {
                 case "wait": Engine.run(num(args[0])); return;
-                case "click": click(need(args[0])); break;
+                case "click": click(need(rest)); break;
                 case "call": call(need(args[0]), args[1], args.Length > 2 ? string.Join(" ", args.Skip(2)) : null); break;
-                case "enter": touch(need(args[0]), "OnTriggerEnter", false); break;
-                case "exit": touch(need(args[0]), "OnTriggerExit", false); break;
-                case "land": touch(need(args[0]), "OnCollisionEnter", true); break;
-                case "leave": touch(need(args[0]), "OnCollisionExit", true); break;
+                case "enter": touch(need(rest), "OnTriggerEnter", false); break;
+                case "exit": touch(need(rest), "OnTriggerExit", false); break;
+                case "land": touch(need(rest), "OnCollisionEnter", true); break;
+                case "leave": touch(need(rest), "OnCollisionExit", true); break;
                 case "swipe": swipe(num(args[0]), num(args[1])); break;
                 case "stick": stick(num(args[0]), num(args[1]), num(args[2])); return;
                 case "key": Input.press(Enum.Parse<KeyCode>(args[0], true)); break;
                 case "type": type(need(args[0]), rest.Length > args[0].Length ? rest.Substring(args[0].Length + 1) : ""); break;
                 case "toggle": need(args[0]).GetComponent<Toggle>().isOn = args[1] == "on"; break;
                 case "slide": need(args[0]).GetComponent<Slider>().value = num(args[1]); break;
-                case "show": Console.WriteLine(show(need(args[0]))); return;
+                case "show": Console.WriteLine(show(need(rest))); return;
                 default: Console.WriteLine("unknown command: " + verb); return;
             }
         }
@@ -73,13 +73,16 @@ public static class host
 
     class hosterror : Exception { public hosterror(string m) : base(m) { } }
 
-    // A scene path of object names a/b/c, inactive objects included.
+    // A scene path of object names a/b/c, inactive objects included; name#N is the Nth child
+    // of that name (clones share one).
     public static GameObject find(string path)
     {
         var names = path.Trim('/').Split('/');
         foreach (var root in Engine.all.Where(g => g.transform.parent == null && g.name == names[0]))
         {
-            var t = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1)));
+            var t = root.transform;
+            foreach (var n in names.Skip(1).Select(n => n.Split('#')))
+                t = t?.Cast<Transform>().Where(c => c.name == n[0]).Skip(n.Length > 1 ? int.Parse(n[1]) - 1 : 0).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         return null;
@@ -181,5 +184,10 @@ public static class host
         return string.Join("\n", lines);
     }
 
-    static string path(GameObject go) => go.transform.parent == null ? go.name : path(go.transform.parent.gameObject) + "/" + go.name;
+    static string path(GameObject go)
+    {
+        if (go.transform.parent == null) return go.name;
+        var same = go.transform.parent.Cast<Transform>().Where(c => c.name == go.name).ToList();
+        return path(go.transform.parent.gameObject) + "/" + go.name + (same.Count > 1 ? "#" + (same.IndexOf(go.transform) + 1) : "");
+    }
 }

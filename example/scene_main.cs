@@ -73,6 +73,7 @@ public static class scene_main
 
         ui(main, pc);
         main.Audio = audio(main);
+        scene_exercise.build(main);
         wire("main");
         var login = UnityEngine.Object.FindObjectsOfType<LOGIN>().First();
         var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");

@@ -2361,18 +2361,20 @@ public class main : MonoBehaviour {
 
 	/// <summary>
 	/// catchup_progress points progress at the first stage, scanning levels 0..5 and stages 0..4,
-	/// whose local completed value is not 10. MEM_Q has four entries, so reaching stage 4 indexes
-	/// past it. If every entry is 10, progress is left unchanged.
+	/// whose local completed value is not 10. MEM_Q has four entries: stage 4 (the exam) opens all
+	/// four, as updateMEM_Q_toprogress does. If every entry is 10, progress is left unchanged.
 	/// </summary>
 	void catchup_progress() {
 		hold = false;
 		for (int lev = 0; lev < 6; lev++) {
 			for (int stage = 0; stage < 5; stage++) {
-				MEM_Q[stage] = false;
+				if (stage < 4) {
+					MEM_Q[stage] = false;
+				}
 				if (completed[lev][stage] != 10) {
 					progress[0] = lev;
 					progress[1] = stage;
-					MEM_Q[stage] = true;
+					updateMEM_Q_toprogress();
 					progress[2] = completed[lev][stage];
 					hold = true;
 					break;

@@ -58,9 +58,8 @@ public class scorebar : MonoBehaviour
     }
     public void setred()
     {
-        // Marks the last filled box red; with no score set currentscore is -1 and the index is out
-        // of range.
-        obj [currentscore].GetComponent<checkbox> ().red.SetActive (true);
+        // Marks the last filled box red; with no score set (currentscore -1) the first box.
+        obj [Mathf.Max (currentscore, 0)].GetComponent<checkbox> ().red.SetActive (true);
     }
     public void noreds()
     {

@@ -81,7 +81,7 @@ public class ui_secondchance : MonoBehaviour
         cross.transform.localPosition = new Vector3(0, 0, 0);
 
         //verwijder buitste rood
-        var red = main.ui_exam.transform.Find("scorebar").GetComponent<scorebar>().obj[main.ui_exam.transform.Find("scorebar").GetComponent<scorebar>().currentscore].GetComponent<checkbox>().red;
+        var red = main.ui_exam.transform.Find("scorebar").GetComponent<scorebar>().obj[Mathf.Max(main.ui_exam.transform.Find("scorebar").GetComponent<scorebar>().currentscore, 0)].GetComponent<checkbox>().red;
         var img = red.GetComponent<Image>();
         // Colour kept before fading, so the red mark can be restored afterwards.
         Color col = img.color;
