@@ -30,6 +30,17 @@ public static class scene_exercise
             int n = i;
             stage.buts[i].AddComponent<Button>().onClick.AddListener(() => main.close_ui_stage(n));
         }
+        // The overview's buttons: a ball picks the level, delete shows the boxes, a box clears one score.
+        var ov = main.ui_overview.GetComponent<ui_overview>();
+        for (int i = 0; i < ov.balls.Length; i++)
+        {
+            int n = i;
+            ov.balls[i].AddComponent<Button>().onClick.AddListener(() => ov.showlevel(n));
+            if (i < ov.box.Length) ov.box[i].AddComponent<Button>().onClick.AddListener(() => ov.clearprogress(n));
+        }
+        ov.deletebutton = obj("deletebutton", ov.gameObject);
+        ov.deletebutton.AddComponent<Button>().onClick.AddListener(ov.toggledeleteboxes);
+        add<Button>("close", ov.gameObject).onClick.AddListener(() => main.show_ui_overview(false));
         foreach (var t in main.ui_tutorial) t.SetActive(false);
         // The sentence types' icons, labelled in place of their art.
         var types = main.ui_spin.transform.Find("SPIN 4/circ/final");
