@@ -73,13 +73,16 @@ public static class host
 
     class hosterror : Exception { public hosterror(string m) : base(m) { } }
 
-    // A scene path of object names a/b/c, inactive objects included.
+    // A scene path of object names a/b/c, inactive objects included; name#N is the Nth child
+    // of that name (clones share one).
     public static GameObject find(string path)
     {
         var names = path.Trim('/').Split('/');
         foreach (var root in Engine.all.Where(g => g.transform.parent == null && g.name == names[0]))
         {
-            var t = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1)));
+            var t = root.transform;
+            foreach (var n in names.Skip(1).Select(n => n.Split('#')))
+                t = t?.Cast<Transform>().Where(c => c.name == n[0]).Skip(n.Length > 1 ? int.Parse(n[1]) - 1 : 0).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         return null;
@@ -182,5 +185,10 @@ public static class host
         return string.Join("\n", lines);
     }
 
-    static string path(GameObject go) => go.transform.parent == null ? go.name : path(go.transform.parent.gameObject) + "/" + go.name;
+    static string path(GameObject go)
+    {
+        if (go.transform.parent == null) return go.name;
+        var same = go.transform.parent.Cast<Transform>().Where(c => c.name == go.name).ToList();
+        return path(go.transform.parent.gameObject) + "/" + go.name + (same.Count > 1 ? "#" + (same.IndexOf(go.transform) + 1) : "");
+    }
 }

@@ -77,6 +77,7 @@ public static class scene_main
         scene_extras.build(main);
         scene_world.build(main, pc);
         scene_irregular.build(main, pc);
+        scene_exercise.build(main);
         wire("main");
         var login = UnityEngine.Object.FindObjectsOfType<LOGIN>().First();
         var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");

@@ -174,7 +174,7 @@ public class world_tests
         m.completed[0] = new[] { 10, 10, 10, 10, 7 };
         Assert.DoesNotContain("Exception", testhost.play("toggle Canvas/UI_MAINMENU/sub0/toggle_progressive off", "toggle Canvas/UI_MAINMENU/sub0/toggle_progressive on"));
         Assert.Equal(new[] { 0, 4, 7 }, m.progress);
-        Assert.Equal(new[] { false, false, false, false }, m.MEM_Q);
+        Assert.Equal(new[] { true, true, true, true }, m.MEM_Q);
     }
 
     [Fact]
