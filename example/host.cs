@@ -56,8 +56,8 @@ public static class host
                 case "stick": stick(num(args[0]), num(args[1]), num(args[2])); return;
                 case "key": Input.press(Enum.Parse<KeyCode>(args[0], true)); break;
                 case "type": type(need(args[0]), rest.Length > args[0].Length ? rest.Substring(args[0].Length + 1) : ""); break;
-                case "toggle": need(args[0]).GetComponent<Toggle>().isOn = args[1] == "on"; break;
-                case "slide": need(args[0]).GetComponent<Slider>().value = num(args[1]); break;
+                case "toggle": { var t = need(args[0]).GetComponent<Toggle>(); bool on = args[1] == "on"; game(() => t.isOn = on); break; }
+                case "slide": { var sl = need(args[0]).GetComponent<Slider>(); float v = num(args[1]); game(() => sl.value = v); break; }
                 case "show": Console.WriteLine(show(need(rest))); return;
                 default: Console.WriteLine("unknown command: " + verb); return;
             }
@@ -92,12 +92,15 @@ public static class host
 
     public static playercontroller playercontroller => find("PROCESSOR").GetComponent<playercontroller>();
 
-    static void each<T>(GameObject go, Action<T> a) { foreach (var c in go.GetComponents<T>().ToList()) a(c); }
+    // A handler that throws is logged and the others go on, as Unity's event system does.
+    static void each<T>(GameObject go, Action<T> a) { foreach (var c in go.GetComponents<T>().ToList()) game(() => a(c)); }
+    static void game(Action a) { try { a(); } catch (Exception e) { Debug.LogException(e); } }
 
     static PointerEventData pointer(Vector2 at) => new PointerEventData { position = at, pressPosition = at };
 
     static void click(GameObject go)
     {
+        if (!go.activeInHierarchy) throw new hosterror(go.name + " is not active");
         var e = pointer(go.transform.position);
         each<IPointerDownHandler>(go, h => h.OnPointerDown(e));
         foreach (var c in go.GetComponents<MonoBehaviour>().ToList()) Engine.send(c, "OnMouseDown");

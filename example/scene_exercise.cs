@@ -30,6 +30,14 @@ public static class scene_exercise
             int n = i;
             stage.buts[i].AddComponent<Button>().onClick.AddListener(() => main.close_ui_stage(n));
         }
+        stage.STAGE = obj("STAGE", stage.gameObject);
+        stage.CHOICE = obj("CHOICE", stage.gameObject);
+        stage.CHOICEnormal = obj("CHOICEnormal", stage.CHOICE);
+        stage.CHOICEexam = obj("CHOICEexam", stage.CHOICE);
+        // The fifth button explains the stage in progress; a finished level chooses stages or the exam.
+        stage.buts[4].AddComponent<Button>().onClick.AddListener(main.button_stage_5);
+        stage.CHOICEexam.AddComponent<Button>().onClick.AddListener(() => main.close_ui_stage(5));
+        stage.CHOICEnormal.AddComponent<Button>().onClick.AddListener(() => { stage.showhideCHOICE(false); stage.showhideSTAGE(true); });
         // The overview's buttons: a ball picks the level, delete shows the boxes, a box clears one score.
         var ov = main.ui_overview.GetComponent<ui_overview>();
         for (int i = 0; i < ov.balls.Length; i++)

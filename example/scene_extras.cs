@@ -13,7 +13,7 @@ public static class scene_extras
         add<share>("share", canvas);
         add<voxel>("voxel", canvas);
         add<sharelink>("sharelink", canvas).shareButton = add<Button>("shareButton", canvas.transform.Find("sharelink").gameObject);
-        add<URLopener>("URLopener", canvas).Url = new[] { "https://play.google.com/store/apps/details?id=com.exampledesign.hepi", "https://example.org/privacy" };
+        add<URLopener>("URLopener", canvas).Url = new[] { "https://example.org/store", "https://example.org/privacy" };
 
         // The testing panels.
         var testing = add<showtestingbuttons>("testing", canvas);

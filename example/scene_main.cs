@@ -240,8 +240,8 @@ public static class scene_main
 
         main.ui_pill = obj("ui_pill", canvas);
         main.ui_tutorial = row("ui_tutorial", canvas, 2);
-        main.ui_explain = row("ui_explain", canvas, 5);
-        main.ui_explainC = row("ui_explainC", canvas, 5);
+        main.ui_explain = row("ui_explain", canvas, 24);
+        main.ui_explainC = row("ui_explainC", canvas, 24);
         foreach (var e in main.ui_explain.Concat(main.ui_explainC).Concat(main.ui_tutorial))
         {
             e.AddComponent<explainshandler>();

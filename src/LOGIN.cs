@@ -427,7 +427,7 @@ public class LOGIN : MonoBehaviour
         passwordField.text=username.text=nameField.text=DBManager.username=null;        
         main.handle_teachers_contract();
         reset();
-        StopCoroutine(REFRESH);
+        if(REFRESH!=null) StopCoroutine(REFRESH);
 
         main.ID_password="";
         main.ID_username="";

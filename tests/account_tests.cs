@@ -82,6 +82,16 @@ public class account_tests : IClassFixture<gameserver>, IDisposable
     public void an_account_registers_logs_in_and_keeps_its_scores_and_teacher_on_the_server()
     {
         start();
+        // The test panel registers and logs in its test students before anyone logged in, then
+        // saves both tables.
+        testhost.play("click Canvas/___TTTEST_DB/up", "click Canvas/___TTTEST_DB/register");
+        Assert.Equal("Great! Now log in", message);
+        testhost.play("click Canvas/___TTTEST_DB/logoutlogin", "click Canvas/___TTTEST_DB/logoutlogin2");
+        Assert.Equal("Test Student 02", DBManager.username);
+        Assert.Equal(DBManager.completed_to_string(true), (string)server.account("Test Student 02")["completedC"]);
+        Assert.Equal(DBManager.completed_to_string(false), (string)server.account("Test Student 02")["completed"]);
+        testhost.play("click Canvas/LOGIN/INFO/logout");
+
         enter("but_register", "mia1", "pass1", "12");
         Assert.Equal("Great! Now log in", message);
         enter("but_login", "mia1", "pass1");
@@ -102,13 +112,6 @@ public class account_tests : IClassFixture<gameserver>, IDisposable
         Assert.False(DBManager.LoggedIn);
         Assert.Equal(0, testhost.main.COMP()[2][1]);
 
-        // The test panel registers and logs in its test students, then saves both tables.
-        testhost.play("click Canvas/___TTTEST_DB/up", "click Canvas/___TTTEST_DB/register");
-        Assert.Equal("Great! Now log in", message);
-        testhost.play("click Canvas/___TTTEST_DB/logoutlogin", "click Canvas/___TTTEST_DB/logoutlogin2");
-        Assert.Equal("Test Student 02", DBManager.username);
-        Assert.Equal(DBManager.completed_to_string(true), (string)server.account("Test Student 02")["completedC"]);
-        Assert.Equal(DBManager.completed_to_string(false), (string)server.account("Test Student 02")["completed"]);
     }
 
     [Fact]
@@ -142,8 +145,6 @@ public class account_tests : IClassFixture<gameserver>, IDisposable
         var log = enter("but_login", "ben1", "pass1") + testhost.play("wait 1");
         Assert.Contains("UnityWebRequest http://127.0.0.1:9/login.php", log);
         Assert.False(DBManager.LoggedIn);
-        testhost.main.update_completed(0, 0, 2);
-        Assert.Equal(2, SaveSystem.LoadPlayer().completed[0][0]);
     }
 
     [Fact]

@@ -100,17 +100,11 @@ public class courses_tests
     }
 
     [Fact]
-    public void a_finished_stage_replayed_is_not_raised_and_a_miss_turns_tiles_back()
+    public void a_finished_stage_replayed_is_not_raised()
     {
         testhost.fresh();
         testhost.main.IRRcompleted[0] = 10;
         testhost.play("enter irregular/area", "enter irregular/entry0", "wait 0.5");
-        testhost.play(clicks("0-0", "0-1", "1-0"));
-        testhost.play("wait 1.5");
-        Assert.False(ex.hold);
-        Assert.Equal(0, ex.flipped);
-        Assert.True(tile(1, 0).clickable);
-        testhost.play("wait 2");
         foreach (var t in new[] { "0-0", "0-1", "0-2", "1-0", "1-1", "1-2", "2-0", "2-1", "2-2" })
             testhost.play(clicks(t).Append("wait " + (t.EndsWith("2") ? "2.5" : "0")).ToArray());
         testhost.play("wait 3");

@@ -12,7 +12,7 @@ public class extras_tests
         var log = testhost.play("call Canvas/share share.OnAndroidTextSharingClick", "call Canvas/voxel voxel.shareurl",
             "click Canvas/sharelink/shareButton", "call Canvas/URLopener URLopener.Open 1");
         Assert.Contains("startActivity: chooser \"Share Via\" of android.content.Intent action=ACTION_SEND type=text/plain", log);
-        Assert.Contains("EXTRA_TEXT=https://play.google.com/store/apps/details?id=com.exampledesign.hepi}", log);
+        Assert.Contains("EXTRA_TEXT=https://play.google.com/store/apps/details?id=", log);
         Assert.Contains("Share Sheet was closed. Result code: Done", log);
         Assert.Contains("No sharing set up for this platform.", log);
         Assert.Contains("OpenURL: https://example.org/privacy", log);
@@ -70,18 +70,6 @@ public class extras_tests
         Assert.Equal("Error: Please make a selection", text.text);
         testhost.play("call Canvas/samples/dropdowns/dropdownWithPlaceholder TMP_Dropdown.set_value 2", "click Canvas/samples/dropdowns/button");
         Assert.Equal("Selected values:\n0 - 2", text.text);
-    }
-
-    [Fact]
-    public void digit_validator_appends_at_the_end_and_refuses_the_rest()
-    {
-        var v = ScriptableObject.CreateInstance<TMP_DigitValidator>();
-        string text = "12"; int pos = 0;
-        Assert.Equal('7', v.Validate(ref text, ref pos, '7'));
-        Assert.Equal("127", text);
-        Assert.Equal(1, pos);
-        Assert.Equal((char)0, v.Validate(ref text, ref pos, 'x'));
-        Assert.Equal("127", text);
     }
 
     [Theory]

@@ -148,6 +148,9 @@ public class world_tests
         Assert.True(testhost.find("Canvas/ui_explain0/B").activeSelf);
         testhost.play("click Canvas/ui_explain0/B/ok");
         Assert.False(testhost.find("Canvas/ui_explain0/B").activeSelf || testhost.main.BLOCKER.activeSelf);
+        testhost.main.dock = 1;                                // each level's stage has its own panel
+        testhost.play("call PROCESSOR main.close_ui_stage 1", "call PROCESSOR main.open_ui_explanation");
+        Assert.True(testhost.find("Canvas/ui_explain5/A").activeInHierarchy);
 
         testhost.play("call PROCESSOR quickjump.jump 3", "click Canvas/ui_pill/menu", "click Canvas/UI_MAINMENU/page0", "click Canvas/UI_MAINMENU/sub0/startpoint");
         near(player, at("tp0"));

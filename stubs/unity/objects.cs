@@ -319,7 +319,12 @@ namespace UnityEngine
 			return c;
 		}
 		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.send(this, method));
-		public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
+		public void StopCoroutine(Coroutine c)
+		{
+			if (c == null) throw new NullReferenceException("routine is null");
+			c.done = true;
+			coroutines.Remove(c);
+		}
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (var c in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(c);

@@ -20,11 +20,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction a) => listeners.Add(a);
 		public void RemoveListener(UnityAction a) => listeners.Remove(a);
 		public void RemoveAllListeners() => listeners.Clear();
-		public void Invoke()
-		{
-			foreach (var l in listeners.ToList())
-				try { l(); } catch (Exception e) { Debug.LogException(e); }
-		}
+		public void Invoke() { foreach (var l in listeners.ToList()) l(); }
 		internal override UnityEventBase copy() => (UnityEventBase)Activator.CreateInstance(GetType());
 	}
 
@@ -34,11 +30,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
 		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
 		public void RemoveAllListeners() => listeners.Clear();
-		public void Invoke(T0 arg)
-		{
-			foreach (var l in listeners.ToList())
-				try { l(arg); } catch (Exception e) { Debug.LogException(e); }
-		}
+		public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
 		internal override UnityEventBase copy() => (UnityEventBase)Activator.CreateInstance(GetType());
 	}
 }
