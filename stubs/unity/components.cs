@@ -13,24 +13,16 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
-		public bool useGravity = true;
-		public bool isKinematic;
-		public float mass = 1;
-		public float drag;
 		public RigidbodyConstraints constraints;
-		public Vector3 position { get => transform.position; set => transform.position = value; }
 		// The forces handed in, kept as they were given.
 		public readonly List<(Vector3 force, ForceMode mode)> forces = new List<(Vector3, ForceMode)>();
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode) => forces.Add((force, mode));
-		public void MovePosition(Vector3 p) => transform.position = p;
 	}
 
 	public class ConstantForce : Behaviour
 	{
 		public Vector3 force;
-		public Vector3 relativeForce;
 	}
 
 	public struct Bounds
@@ -51,7 +43,6 @@ namespace UnityEngine
 	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { }
 	public class CapsuleCollider : Collider { }
-	public class MeshCollider : Collider { }
 
 	public class Collision
 	{
@@ -69,7 +60,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
@@ -87,7 +77,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position, transform.forward);
 	}
@@ -96,7 +85,6 @@ namespace UnityEngine
 	{
 		public static bool fog;
 		public static float fogDensity;
-		public static Color fogColor;
 	}
 
 	public class Material : Object
@@ -112,7 +100,6 @@ namespace UnityEngine
 		Material _material;
 		public bool enabled = true;
 		public Material material { get => _material ??= new Material(); set => _material = value; }
-		public Material sharedMaterial { get => material; set => material = value; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public class MeshRenderer : Renderer { }
@@ -123,18 +110,14 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
 		public void Pause() => isPlaying = false;
-		public void Clear() { }
 	}
 
 	public class Animator : Behaviour
 	{
 		public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public readonly HashSet<string> triggers = new HashSet<string>();
-		public float speed = 1;
 		public void SetFloat(string name, float value) => floats[name] = value;
-		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
 		public void SetTrigger(string name) => triggers.Add(name);
-		public void ResetTrigger(string name) => triggers.Remove(name);
 	}
 
 	public class AudioClip : Object
@@ -145,17 +128,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public float pitch = 1;
-		public bool loop;
-		public bool mute;
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void PlayDelayed(float delay) => isPlaying = true;
 		public void Pause() => isPlaying = false;
-		public void UnPause() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	// Stand-in for Unity's Android bridge: no Android here. An object keeps the action, type and

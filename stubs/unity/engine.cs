@@ -92,7 +92,6 @@ namespace UnityEngine
 			if (w is WaitForSeconds && Time.time < c.until) return;
 			if (w is AsyncOperation op && !op.isDone) return;
 			if (w is Coroutine inner && !inner.done) return;
-			if (w is CustomYieldInstruction cy && cy.keepWaiting) return;
 			c.waiting = null;
 			while (c.stack.Count > 0)
 			{
@@ -102,7 +101,7 @@ namespace UnityEngine
 				catch (Exception ex) { Debug.LogException(ex); more = false; c.stack.Clear(); break; }
 				if (!more) { c.stack.Pop(); continue; }
 				var y = e.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.waiting = y;
 				if (y is WaitForSeconds s) c.until = Time.time + s.seconds;
 				if (y is AsyncOperation a && a.isDone) c.waiting = null;
@@ -189,7 +188,7 @@ namespace UnityEngine
 
 		static GameObject clone(GameObject g, Dictionary<object, object> map)
 		{
-			var n = new GameObject(g.name) { tag = g.tag, layer = g.layer };
+			var n = new GameObject(g.name) { tag = g.tag };
 			n.selfactive = g.selfactive;
 			map[g] = n; map[g.transform] = n.transform;
 			n.transform.localPosition = g.transform.localPosition;
@@ -277,10 +276,9 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.onquit(); }
-		public static int targetFrameRate { get; set; }
 	}
 
-	public enum KeyCode { None, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, J, UpArrow, DownArrow, LeftArrow, RightArrow, Space, Escape, Return }
+	public enum KeyCode { None, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, J, DownArrow, LeftArrow, RightArrow }
 
 	// The host presses keys and the mouse for one frame.
 	public static class Input

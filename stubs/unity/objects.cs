@@ -12,10 +12,6 @@ namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public class Object
 	{
@@ -44,14 +40,7 @@ namespace UnityEngine
 			if (!alive(o)) return;
 			Engine.destroylater(o, t);
 		}
-		public static void DestroyImmediate(Object o) => Engine.destroynow(o);
-		public static void DontDestroyOnLoad(Object o)
-		{
-			var go = o is Component c ? c.gameObject : o as GameObject;
-			if (go != null) go.transform.root.gameObject.scenename = "DontDestroyOnLoad";
-		}
 
-		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object =>
 			Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>()
 				.Concat(Engine.objects.Where(g => g.activeInHierarchy).OfType<T>()).ToArray();
@@ -68,7 +57,6 @@ namespace UnityEngine
 		internal bool selfactive = true;
 		internal string scenename;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; }
 
 		public GameObject() : this("New Game Object") { }
@@ -109,7 +97,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -150,7 +137,6 @@ namespace UnityEngine
 			}
 			return Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
 	}
 
 	public class Component : Object
@@ -179,12 +165,9 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => _parent; set => SetParent(value, true); }
-		public Transform root => _parent == null ? this : _parent.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-		public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -234,8 +217,6 @@ namespace UnityEngine
 			var v = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(div(v.x, localScale.x), div(v.y, localScale.y), div(v.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Transform target, Vector3 up) => LookAt(target.position, up);
@@ -245,9 +226,6 @@ namespace UnityEngine
 			var d = point - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, up);
 		}
-		public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Translate(Vector3 d) => position += rotation * d;
 
 		// A direct child by name, or a path of names a/b/c.
 		public Transform Find(string n)
@@ -280,13 +258,6 @@ namespace UnityEngine
 	}
 
 	public class YieldInstruction { }
-	public class CustomYieldInstruction : YieldInstruction, IEnumerator
-	{
-		public virtual bool keepWaiting => false;
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
@@ -318,7 +289,6 @@ namespace UnityEngine
 			Engine.step(c);
 			return c;
 		}
-		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.send(this, method));
 		public void StopCoroutine(Coroutine c)
 		{
 			if (c == null) throw new NullReferenceException("routine is null");
@@ -330,12 +300,5 @@ namespace UnityEngine
 			foreach (var c in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(c);
 		}
 		public void StopAllCoroutines() { foreach (var c in coroutines.ToList()) StopCoroutine(c); }
-
-		public void Invoke(string method, float time) => StartCoroutine(invoke(method, time));
-		IEnumerator invoke(string method, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.send(this, method);
-		}
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get; }
 		internal Scene(string name) { this.name = name; }
 		public bool isLoaded => name != null && SceneManager.loaded.Contains(name);
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -32,15 +31,13 @@ namespace UnityEngine.SceneManagement
 
 		internal static void reset() { loaded.Clear(); pending.Clear(); currentscene = null; }
 
-		public static Scene GetActiveScene() => new Scene(loaded.FirstOrDefault());
-
 		// Builds a scene now: its objects are made, then get Awake and OnEnable.
 		public static Scene build(string name, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			if (!builders.TryGetValue(name, out var builder)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return default; }
 			if (mode == LoadSceneMode.Single)
 			{
-				foreach (var g in Engine.all.Where(g => g.scenename != "DontDestroyOnLoad" && g.transform.parent == null).ToList()) Engine.destroynow(g);
+				foreach (var g in Engine.all.Where(g => g.transform.parent == null).ToList()) Engine.destroynow(g);
 				loaded.Clear();
 			}
 			var before = currentscene;
@@ -54,8 +51,6 @@ namespace UnityEngine.SceneManagement
 		}
 
 		// As in Unity, the scene is there from the next frame on.
-		public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-		public static void LoadScene(string name, LoadSceneMode mode) => pending.Add((name, mode));
 		public static Scene LoadScene(string name, LoadSceneParameters p)
 		{
 			pending.Add((name, p.loadSceneMode));
@@ -73,6 +68,5 @@ namespace UnityEngine.SceneManagement
 			loaded.Remove(name);
 			return new AsyncOperation();
 		}
-		public static AsyncOperation UnloadSceneAsync(Scene scene) => UnloadSceneAsync(scene.name);
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction a) => listeners.Add(a);
-		public void RemoveListener(UnityAction a) => listeners.Remove(a);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (var l in listeners.ToList()) l(); }
 		internal override UnityEventBase copy() => (UnityEventBase)Activator.CreateInstance(GetType());
 	}
@@ -28,8 +26,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
 		internal override UnityEventBase copy() => (UnityEventBase)Activator.CreateInstance(GetType());
 	}
@@ -41,7 +37,6 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
-		public Vector2 delta;
 		public Vector2 pressPosition;
 		public int pointerId;
 	}
@@ -49,11 +44,8 @@ namespace UnityEngine.EventSystems
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 	public class UIBehaviour : MonoBehaviour { }
 }
 
@@ -65,18 +57,12 @@ namespace UnityEngine.UI
 	public class Graphic : EventSystems.UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 	}
 	public class MaskableGraphic : Graphic { }
-	public class Image : MaskableGraphic
-	{
-		public float fillAmount = 1;
-	}
-	public class RawImage : MaskableGraphic { }
+	public class Image : MaskableGraphic { }
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Selectable : EventSystems.UIBehaviour
@@ -101,7 +87,6 @@ namespace UnityEngine.UI
 			get => _isOn;
 			set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
 		}
-		public void SetIsOnWithoutNotify(bool value) => _isOn = value;
 		public void OnPointerClick(PointerEventData eventData) { if (interactable && isActiveAndEnabled) isOn = !isOn; }
 	}
 
@@ -139,13 +124,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-	public class RectTransform : Transform { }
-	public class Canvas : Behaviour { }
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 	public class ScriptableObject : Object
 	{
