@@ -39,8 +39,8 @@ namespace DG.Tweening
 		InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
 		InBounce, OutBounce, InOutBounce, Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
 	}
-	public enum LoopType { Restart, Yoyo, Incremental }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum LoopType { Restart, Yoyo }
+	public enum RotateMode { Fast, FastBeyond360 }
 	public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
 	public abstract class Tween
@@ -110,7 +110,7 @@ namespace DG.Tweening
 	public class Tweener : Tween
 	{
 		internal Action setup;        // reads the start value
-		internal Action<float> set;   // applies an eased fraction (loops added for Incremental)
+		internal Action<float> set;   // applies an eased fraction
 
 		internal Tweener() { ease = DOTween.defaultEaseType; }
 
@@ -122,7 +122,6 @@ namespace DG.Tweening
 			float f = duration > 0 ? (float)(p / duration) : 1;
 			if (loopType == LoopType.Yoyo && k % 2 == 1) f = 1 - f;
 			f = Easing.eval(ease, f);
-			if (loopType == LoopType.Incremental) f += k;
 			if (targetgone) { kill(); return false; }
 			return run(() => set(f));
 		}
@@ -300,12 +299,6 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
 			make(null, () => getter(), v => setter(v), endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b);
-		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) =>
-			make(null, () => getter(), v => setter(v), endValue, duration, (a, b, f) => (int)Math.Round(a + (b - a) * f), (a, b) => a + b);
-		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
-			make(null, () => getter(), v => setter(v), endValue, duration, lerp, plus);
-		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) =>
-			make(null, () => getter(), v => setter(v), endValue, duration, lerp, plus);
 
 		// Tweens only the alpha of a colour; the other channels are read each step.
 		public static Tweener ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration)
@@ -378,7 +371,6 @@ namespace DG.Tweening
 			if (complete && t.loops >= 0 && !t.complete) t.go(t.fullDuration, false);
 			t.kill();
 		}
-		public static void Complete(this Tween t) { if (ok(t) && t.loops >= 0) t.Kill(true); }
 		// To the start, paused (a tween that never ran reads its start values now, as in DOTween).
 		public static void Rewind(this Tween t, bool includeDelay = true)
 		{
@@ -394,11 +386,6 @@ namespace DG.Tweening
 			t.Rewind();
 			if (t.active) t.playing = true;
 		}
-		public static bool IsActive(this Tween t) => t != null && t.active;
-		public static bool IsPlaying(this Tween t) => t != null && t.active && t.playing;
-		public static bool IsComplete(this Tween t) => t != null && t.active && t.complete;
-		public static float Duration(this Tween t, bool includeLoops = true) => t == null ? 0 : includeLoops ? (float)t.fullDuration : t.duration;
-		public static float Elapsed(this Tween t, bool includeLoops = true) => t == null ? 0 : includeLoops ? (float)t.elapsed : (float)t.locate(t.elapsed).pos;
 	}
 
 	// The shortcuts on Unity objects (DOTween's ShortcutExtensions and its UI module).
@@ -421,7 +408,7 @@ namespace DG.Tweening
 			rotate(target, endValue, duration, mode, true);
 
 		// Euler angles from the start rotation's, as DOTween: Fast takes the shortest way on each
-		// axis, FastBeyond360 goes the full way, relative (and the AxisAdd modes) adds endValue.
+		// axis, FastBeyond360 goes the full way, relative adds endValue.
 		static Tweener rotate(Transform target, Vector3 end, float duration, RotateMode mode, bool local)
 		{
 			var tw = new Tweener { target = target, duration = duration };
@@ -429,7 +416,7 @@ namespace DG.Tweening
 			tw.setup = () =>
 			{
 				from = (local ? target.localRotation : target.rotation).eulerAngles;
-				if (tw.isRelative || mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) change = end;
+				if (tw.isRelative) change = end;
 				else if (mode == RotateMode.FastBeyond360) change = end - from;
 				else
 				{
@@ -471,8 +458,6 @@ namespace DG.Tweening
 			return DOTween.Sequence().Append(tw).SetTarget(target).SetEase(DOTween.defaultEaseType);
 		}
 
-		public static Tweener DOColor(this Material target, Color endValue, float duration) =>
-			DOTween.make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.lerp, DOTween.plus);
 		public static Tweener DOColor(this UnityEngine.UI.Graphic target, Color endValue, float duration) =>
 			DOTween.make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.lerp, DOTween.plus);
 	}
