@@ -28,15 +28,13 @@ namespace TMPro
 
 	public class TMP_InputField : UnityEngine.UI.Selectable
 	{
-		public class OnChangeEvent : UnityEvent<string> { }
-		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public TMP_InputValidator inputValidator;
 		public int caretPosition;
 		string _text = "";
 		public string text
 		{
 			get => _text;
-			set { value ??= ""; if (_text == value) return; _text = value; caretPosition = Math.Min(caretPosition, value.Length); onValueChanged.Invoke(value); }
+			set { _text = value ?? ""; caretPosition = Math.Min(caretPosition, _text.Length); }
 		}
 
 		// A character typed at the caret: a validator takes it in (or refuses it) itself.
@@ -64,19 +62,15 @@ namespace TMPro
 			public string text;
 			public OptionData(string text) { this.text = text; }
 		}
-		public class DropdownEvent : UnityEvent<int> { }
 		public List<OptionData> options = new List<OptionData>();
 		public UnityEngine.UI.Graphic placeholder;
-		public DropdownEvent onValueChanged = new DropdownEvent();
 		int _value;
 		public int value
 		{
 			get => _value;
 			set
 			{
-				int v = Mathf.Clamp(value, placeholder != null ? -1 : 0, options.Count - 1);
-				if (v == _value) return;
-				_value = v; onValueChanged.Invoke(v);
+				_value = Mathf.Clamp(value, placeholder != null ? -1 : 0, options.Count - 1);
 			}
 		}
 	}

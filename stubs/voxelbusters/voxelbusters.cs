@@ -14,11 +14,7 @@ namespace VoxelBusters.CoreLibrary
 		public override string ToString() => value;
 	}
 
-	public class Error
-	{
-		public string Description { get; }
-		public Error(string description) { Description = description; }
-	}
+	public class Error { }
 }
 
 namespace VoxelBusters.EssentialKit
