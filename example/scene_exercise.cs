@@ -11,10 +11,6 @@ public static class scene_exercise
 {
     public static void build(main main)
     {
-        // The inspector's player: main.Awake reaches it (progressive start) before playercontroller.Start.
-        var pc = main.playercontroller;
-        if (pc.player == null) pc.player = pc.monsters[0];
-        foreach (var tp in main.teleports) if (tp.GetComponent<redirect>() == null) tp.AddComponent<redirect>();
         foreach (var area in main.testarea) level(area.GetComponent<level>(), main);
         foreach (var box in main.ui_exam.transform.parent.GetComponentsInChildren<checkbox>(true))
         {
@@ -79,13 +75,6 @@ public static class scene_exercise
         info.riseup = 3;
         spot.prize = obj("prize", lvl.content, 0, 1, 35);
         spot.prizeend = obj("prizeend", lvl.gameObject, 0, 1, 45);
-        // The jump-back springs, unless the scene has them already.
-        if (lvl.trampolineback.GetComponent<jumpback>() == null)
-        {
-            var back = lvl.trampolineback.AddComponent<jumpback>();
-            back.springs = row("spring", lvl.trampolineback, 3, 0, typeof(springtrigger));
-            back.endspot = main.teleports[0];
-        }
         lvl.hor = 3; lvl.ver = 5; lvl.ztilt = 0.3f; lvl.jumpup = 2;
         lvl.doswing = true; lvl.swingY = 0.2f; lvl.dowave = true; lvl.magnet = true; lvl.scaletotext = true;
         lvl.textcolor = Color.blue; lvl.textcolornext = Color.black;

@@ -31,6 +31,7 @@ public static class scene_main
         player.transform.localScale = new Vector3(1, 2, 1);
         obj("blender", player).AddComponent<Animator>();
         pc.monsters = new[] { player };
+        pc.player = player; // main.Awake reaches it (progressive start) before playercontroller.Start
         pc.helper_container = obj("helper_container", player);
         obj("blender", pc.helper_container).AddComponent<Animator>();
         pc.camholder = obj("camholder", player);
