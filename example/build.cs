@@ -21,6 +21,28 @@ public static class build
 
     public static GameObject off(GameObject go) { go.SetActive(false); return go; }
 
+    public static TMPro.TextMeshProUGUI label(string name, GameObject parent, string text = "")
+    {
+        var t = add<TMPro.TextMeshProUGUI>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    // A button with the methods its onClick is bound to in the scene.
+    public static UnityEngine.UI.Button button(string name, GameObject parent, params UnityEngine.Events.UnityAction[] onclick)
+    {
+        var b = add<UnityEngine.UI.Button>(name, parent);
+        foreach (var a in onclick) b.onClick.AddListener(a);
+        return b;
+    }
+
+    // The object's collider is a trigger the player walks into.
+    public static T trigger<T>(T c) where T : Component
+    {
+        c.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        return c;
+    }
+
     // Numbered children name0..nameN-1 (or name1..nameN).
     public static GameObject[] row(string name, GameObject parent, int count, int first = 0, Type with = null) =>
         Enumerable.Range(first, count).Select(i => { var g = obj(name + i, parent, i); if (with != null) g.AddComponent(with); return g; }).ToArray();

@@ -54,13 +54,6 @@ public static class scene_account
             button(a.Method.Name, test.gameObject, a);
     }
 
-    static Button button(string name, GameObject parent, UnityAction onclick)
-    {
-        var b = add<Button>(name, parent);
-        b.onClick.AddListener(onclick);
-        return b;
-    }
-
     static InputField field(string name, GameObject parent, UnityAction<string> onchange)
     {
         var f = add<InputField>(name, parent);

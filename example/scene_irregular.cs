@@ -21,7 +21,7 @@ public static class scene_irregular
         ex.col = Enumerable.Range(0, 8).Select(i => new Color32((byte)(30 * i), (byte)(255 - 30 * i), 160, 255)).ToArray();
 
         var area = add<cam>("area", root);
-        trigger(area.gameObject).transform.localScale = new Vector3(40, 10, 40);
+        trigger(area).transform.localScale = new Vector3(40, 10, 40);
         area.main = main;
         area.playercontroller = pc;
         area.EX_irregular = ex;
@@ -46,7 +46,7 @@ public static class scene_irregular
             ex.fences[i] = obj("fence" + i, root, x, 0, 0);
             ex.fences[i].AddComponent<MeshRenderer>();
             var entry = add<trigger_irregular>("entry" + i, root, x, 0, 2);
-            trigger(entry.gameObject);
+            trigger(entry);
             entry.EX_irregular = ex;
             entry.loc = i;
             entry.grid = grids[i];
@@ -54,7 +54,7 @@ public static class scene_irregular
             ex.trigger_irregular[i] = entry;
         }
         add<trigger_reset_irregular>("reset", root, 0, 0, -15).EX_irregular = ex;
-        trigger(root.transform.Find("reset").gameObject);
+        trigger(root.transform.Find("reset"));
 
         // The tile: a card turned by irregular.cs, its coloured canvas and its text.
         var tile = add<irregular>("tile", prefabs("main"));
@@ -69,11 +69,5 @@ public static class scene_irregular
         foreach (var i in new[] { 0, 3 })
             if (main.effects[i].GetComponent<effectobjects>() == null)
                 main.effects[i].AddComponent<effectobjects>().obj = row("fw", main.effects[i], 3, 0, typeof(ParticleSystem));
-    }
-
-    static GameObject trigger(GameObject go)
-    {
-        go.AddComponent<BoxCollider>().isTrigger = true;
-        return go;
     }
 }

@@ -106,13 +106,6 @@ public static class scene_main
         return go;
     }
 
-    static TextMeshProUGUI label(string name, GameObject parent, string text = "")
-    {
-        var t = add<TextMeshProUGUI>(name, parent);
-        t.text = text;
-        return t;
-    }
-
     // A level area: its spot, info sign and the airbeds' spawner.
     static GameObject level(main main, int i)
     {

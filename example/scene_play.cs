@@ -201,10 +201,4 @@ public static class scene_play
         plateau = obj("plateau", pad.gameObject, 0, 1, 0);
         return pad;
     }
-
-    static T trigger<T>(T c) where T : Component
-    {
-        c.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        return c;
-    }
 }

@@ -12,13 +12,6 @@ using static build;
 
 public static class scene_world
 {
-    static Button button(string name, GameObject parent, params UnityAction[] onclick)
-    {
-        var b = add<Button>(name, parent);
-        foreach (var a in onclick) b.onClick.AddListener(a);
-        return b;
-    }
-
     public static void build(main main, playercontroller pc)
     {
         var player = pc.monsters[0];
@@ -135,7 +128,6 @@ public static class scene_world
         }
     }
 
-    static TextMeshProUGUI label(string name, GameObject parent) => add<TextMeshProUGUI>(name, parent);
 }
 
 // Unity's EventTrigger as the scene sets it on the joystick: pointer up calls its binding.
