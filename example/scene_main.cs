@@ -34,11 +34,11 @@ public static class scene_main
         pc.player = player; // main.Awake reaches it (progressive start) before playercontroller.Start
         pc.helper_container = obj("helper_container", player);
         obj("blender", pc.helper_container).AddComponent<Animator>();
-        pc.camholder = obj("camholder", player);
+        pc.camholder = obj("camholder");
         var camera = obj("Main Camera", pc.camholder, 0, 2, -6);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
-        pc.aim = obj("aim", player);
+        pc.aim = obj("aim", pc.camholder);
         obj("cambox");
         obj("safenet", null, 0, -50, 0);
         obj("fireworks").AddComponent<ParticleSystem>();

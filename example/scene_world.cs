@@ -17,7 +17,7 @@ public static class scene_world
         var player = pc.monsters[0];
         var hall = main.trampolines[0].transform.parent.gameObject;
         var canvas = main.ui_message.transform.parent.gameObject;
-        pc.navigator_container = obj("navigator_container", player);
+        pc.navigator_container = obj("navigator_container", pc.camholder);
         pc.navigator = obj("navigator", pc.navigator_container);
         pc.helper = obj("helper", pc.helper_container);
         pc.GOjs.AddComponent<eventtrigger>().up.AddListener(pc.mouseup);

@@ -109,9 +109,9 @@ public class Audio : MonoBehaviour
     public void slide_volume()
     {
         // A short 0.1 s fade to the slider value; the fade also writes to the slider on each step.
+        main.musicvolume = volumeSlider.value;
         coU = StartFade(bgmusic, 0.1f, volumeSlider.value);
         StartCoroutine(coU);
-        main.musicvolume = volumeSlider.value;
         main.SavePlayer();
     }
 

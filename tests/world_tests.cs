@@ -46,6 +46,10 @@ public class world_tests
         Assert.EndsWith("walk by playercontroller update 3", state);
         Assert.Equal(Vector3.zero, pc.RBplayer.velocity);
         Assert.EndsWith("idle by playercontroller mouseup", pc.ConsoleToGUI._tekst2.text);
+        Vector3 behind() { var o = cam.position - pc.player.transform.position; return new Vector3(o.x, 0, o.z); }
+        var start = behind();
+        testhost.play(Enumerable.Repeat("stick 0 -1 0.1", 8).ToArray()); // the player turns back and the camera swings round behind it
+        Assert.True(Vector3.Angle(start, behind()) > 150, start + " " + behind());
 
         int jumps() => pc.RBplayer.forces.Count(f => f.force.y == 11);
         testhost.play("key J", "click Canvas/ui_controls/container_2/jumpbutton");
@@ -105,11 +109,11 @@ public class world_tests
         testhost.play("wait 2.5", "click Canvas/ui_pill/menu", "click Canvas/UI_MAINMENU/page0",
             "toggle Canvas/UI_MAINMENU/sub0/toggle_contract on", "click Canvas/ui_pill/audio/audio",
             "click Canvas/settings/voicetypes/female", "toggle Canvas/settings/effectstoggle off", "toggle Canvas/settings/silenttoggle on", "toggle Canvas/settings/voicetoggle off",
-            "slide Canvas/settings/volumeSlider 0.3", "wait 0.5");
+            "click Canvas/settings/up", "click Canvas/settings/up", "click Canvas/settings/down", "wait 0.5");
         var bg = testhost.main.Audio.bgmusic;
+        Assert.Equal(0.6f, bg.volume, 3);
+        testhost.play("slide Canvas/settings/volumeSlider 0.3", "wait 0.5");
         Assert.Equal(0.3f, bg.volume, 3);
-        testhost.play("click Canvas/settings/up", "click Canvas/settings/up", "click Canvas/settings/down", "wait 0.5");
-        Assert.Equal(0.4f, bg.volume, 3);
         Assert.False(testhost.find("Canvas/settings/voicetypes").activeSelf);
         testhost.main.Audio.Voices.init_voice_sequence(1);
         Assert.Equal(1, testhost.main.Audio.Voices.choice);
@@ -118,11 +122,11 @@ public class world_tests
         Assert.True(saved.CONTRACT);
         Assert.True(testhost.main.CONTRACT_dynamic);
         Assert.Equal((false, true, false), (saved.do_effects, saved.do_silent, saved.do_voice));
-        Assert.Equal(0.4f, saved.musicvolume, 3);
+        Assert.Equal(0.3f, saved.musicvolume, 3);
         Assert.Equal(new[] { false, true }, saved.voices.Take(2));
         testhost.restart();
         testhost.play("wait 2.5");
-        Assert.Equal(0.4f, testhost.main.Audio.bgmusic.volume, 3);
+        Assert.Equal(0.3f, testhost.main.Audio.bgmusic.volume, 3);
         Assert.False(testhost.main.Audio.effectstoggle.isOn);
         Assert.False(testhost.find("Audio/Voices").GetComponent<Voices>().radiobutton_female.activeSelf);
     }
