@@ -43,6 +43,7 @@ public static class scene_play
         fall.ingame = ing;
         trigger(add<makesound>("boing", h, 3, 0, 20)).playgame = play;
         var trees = add<treegen>("trees", h, 0, 0, 50);
+        trees.transform.localEulerAngles = new Vector3(-10, 0, 0); // on a slope
         trees.nr = 5; trees.w = 30; trees.h = 50; trees.minscale = 1; trees.maxscale = 2;
         trees.prefabs = new[] { obj("tree", prefabs(scene)) };
 

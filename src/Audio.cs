@@ -183,11 +183,9 @@ public class Audio : MonoBehaviour
 
  public void pause_effect(AudioSource audioSource)
     {
-        // Effects play and pause only while sound effects are enabled.
-        if (main.do_effects == true)
-        {
-            audioSource.Pause();
-        }
+        // Effects play only while sound effects are enabled, but pause whatever the setting, so an
+        // effect that was playing when they were switched off still stops.
+        audioSource.Pause();
     }
 
 

@@ -127,13 +127,13 @@ public class EX_irregular : MonoBehaviour
         {
             int c = 0;
             // At most 30 draws per slot; after that the last draw is kept even if that verb is
-            // done.
+            // done or already dealt this round.
             do
             {   
                 c++;
                 // The int overload excludes the upper bound, so results stay within verbs.
                 picks[i] = Random.Range(0, verbs.Count);
-            } while (done[picks[i]] && c < 30);
+            } while ((done[picks[i]] || System.Array.IndexOf(picks, picks[i], 0, i) >= 0) && c < 30);
         }
     }
     public void setpos(int nr)

@@ -168,25 +168,25 @@ public class LOGIN : MonoBehaviour
         loading.SetActive(false);
         Debug.Log("Register downloadHandler.text = "+www.downloadHandler.text);
         Debug.Log("www.responseCode = "+www.responseCode);
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             txt_message.text="Great! Now log in";
             txt_teacher_id.gameObject.SetActive(false);
             chose(1);
         }
         else
-        if(www.downloadHandler.text.Substring(0,2) == "#1")
+        if(www.downloadHandler.text.StartsWith("#1"))
         {
             txt_message.text="Network error";            
 
         }
         else
-        if(www.downloadHandler.text.Substring(0,2) == "#3")
+        if(www.downloadHandler.text.StartsWith("#3"))
         {
             txt_message.text="Username already exists";
         }        
         else
-        if(www.downloadHandler.text.Substring(0,2) == "#9")
+        if(www.downloadHandler.text.StartsWith("#9"))
         {
             txt_message.text="Invalid user name";
         }        
@@ -216,7 +216,7 @@ public class LOGIN : MonoBehaviour
         UnityWebRequest www=UnityWebRequest.Post(path,payload);
         yield return www.SendWebRequest();
         try{
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             string[]response=www.downloadHandler.text.Split('\t');
 
@@ -271,7 +271,7 @@ public class LOGIN : MonoBehaviour
 
         Debug.Log("LoginPlayer downloadHandler.text = "+www.downloadHandler.text);
 
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             txt_message.text="You are logged in";
             DO.SetActive(false);
@@ -320,16 +320,16 @@ public class LOGIN : MonoBehaviour
             main.SavePlayer();
         }
         else
-        if(www.downloadHandler.text.Substring(0,2) == "#1")
+        if(www.downloadHandler.text.StartsWith("#1"))
         {
             txt_message.text="Connection failed";            
         }
-        else if(www.downloadHandler.text.Substring(0,2) == "#5")
+        else if(www.downloadHandler.text.StartsWith("#5"))
         {
             txt_message.text="User not found";
         }        
         else
-        if(www.downloadHandler.text.Substring(0,2) == "#6")
+        if(www.downloadHandler.text.StartsWith("#6"))
         {
             txt_message.text="Incorrect password";
         }
@@ -364,7 +364,7 @@ public class LOGIN : MonoBehaviour
 
         Debug.Log("UpdateTeacher downloadHandler.text = "+www.downloadHandler.text);
 
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             txt_message.text="Teacher ID saved";
 
@@ -400,7 +400,7 @@ public class LOGIN : MonoBehaviour
 
         Debug.Log("Developer downloadHandler.text = "+www.downloadHandler.text);
 
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             string[]response=www.downloadHandler.text.Split('\t');
             if(response[1] == "yes")
@@ -478,7 +478,7 @@ public class LOGIN : MonoBehaviour
         loading.SetActive(false);
         Debug.Log("Save_completed downloadHandler.text = "+www.downloadHandler.text);
         Debug.Log("www.responseCode = "+www.responseCode);
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             txt_message.text="completed saved";
         }
@@ -506,7 +506,7 @@ public class LOGIN : MonoBehaviour
         UnityWebRequest www=UnityWebRequest.Post(path,payload);
         yield return www.SendWebRequest();
 
-        if(www.downloadHandler.text.Substring(0,1) == "0")
+        if(www.downloadHandler.text.StartsWith("0"))
         {
             Debug.Log("msg cleared");
         }

@@ -7,6 +7,7 @@ using System.IO;
 
 
 
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 
@@ -140,7 +141,7 @@ if(data.completed.Length!=0)
 
 
 
-        FileStream stream = new FileStream(path, FileMode.Create);
+        using FileStream stream = new FileStream(path, FileMode.Create);
 
 
 
@@ -151,7 +152,7 @@ if(data.completed.Length!=0)
         stream.Close();
 }
         }
-        catch{Debug.Log("CRITITAL !!! ---- SavePlayer() data - no completed length detected - no save() executed");}
+        catch(System.Exception e){Debug.Log("CRITITAL !!! ---- SavePlayer() failed - no save() executed: " + e.Message);}
     }
 
 
@@ -175,10 +176,11 @@ public static PlayerData LoadPlayer()
 
 
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new PlayerDataBinder();
 
 
 
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
 
 
@@ -303,4 +305,18 @@ public static PlayerData LoadPlayer()
 
     }
 
+}
+
+// The save file may name only the types a PlayerData is made of; any other type is refused
+// before it is built.
+class PlayerDataBinder : SerializationBinder
+{
+    static readonly HashSet<System.Type> allowed = new HashSet<System.Type> { typeof(PlayerData), typeof(List<List<bool>>), typeof(List<bool>), typeof(List<int>) };
+
+    public override System.Type BindToType(string assemblyName, string typeName)
+    {
+        System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+        if (!allowed.Contains(type)) throw new SerializationException("conf.emo names a type that is not saved: " + typeName);
+        return type;
+    }
 }

@@ -15,8 +15,10 @@ public class accelerate_cable : accelerate
     
     public override void Update()
     {
+        // Read before the base update, which clears doupdate when the game stops.
+        bool riding = doupdate;
         base.Update();
-        if (doupdate == true)
+        if (riding == true)
         {
             if (ingame.playgame.on == false)
             {

@@ -15,6 +15,7 @@ public class launch : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
     public GameObject endspot;
     public GameObject[] hidethis;
     public GameObject[] showthis;
+    Sequence walk;
 
     public void OnPointerUp(PointerEventData pointerEventData)
     {
@@ -44,13 +45,13 @@ public class launch : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
     {
         main.ToggleVisible(main.ui_controls, false);
         
-        Sequence s = DOTween.Sequence();
+        Sequence s = walk = DOTween.Sequence();
         s.PrependCallback(() => {
             playercontroller.make_player_x("walk", "LAUNCH");
         });
         s.Append(playercontroller.player.transform.DOMove(transform.position, 2f));
         // Busy is set again on every tween update, so other code that clears it mid-walk is
-        // overridden until the tween ends.
+        // overridden until the tween ends or the launch kills it.
         s.OnUpdate(() => {
             playercontroller.setbusy(true, "-");
         });
@@ -58,6 +59,8 @@ public class launch : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
 
     void dolaunch()
     {
+        // A walk still on its way would keep moving the player during the jump.
+        walk.Kill();
         // Hiding runs before showing, so an object listed in both arrays ends up active.
         foreach (GameObject item in hidethis)
         {

@@ -220,18 +220,19 @@ public class main : MonoBehaviour {
 				CONTRACT_dynamic = CONTRACT;
 				break;
 			case 1: 
-				toggle_contract.isOn = true;
+				toggle_contract.SetIsOnWithoutNotify(true);
 				toggle_contract.interactable = false;
 				CONTRACT_dynamic = true;
 				break;
 			case 2:
-				toggle_contract.isOn = false;
+				toggle_contract.SetIsOnWithoutNotify(false);
 				toggle_contract.interactable = false;
 				CONTRACT_dynamic = false;
 				break;
 			}
 		} else {
 			CONTRACT_dynamic = CONTRACT;
+			toggle_contract.SetIsOnWithoutNotify(CONTRACT);
 			toggle_contract.interactable = true;
 		}
 	}
@@ -1434,7 +1435,6 @@ public class main : MonoBehaviour {
 				OBJ[k].Insert(m, d);
 				bed.Insert(bed.Count, d);
 				luchtbed_script script = d.GetComponent<luchtbed_script>();
-				set_luchtbed_script(script);
 				script.inUP = lvl.inUP;
 				script.inRIGHT = lvl.inRIGHT;
 				script.inFW = lvl.inFW;
@@ -1443,6 +1443,7 @@ public class main : MonoBehaviour {
 				script.moveintime_max = lvl.moveintime_max;
 				script.dowave = lvl.dowave;
 				script.doswing = lvl.doswing;
+				set_luchtbed_script(script);
 				if (script.doswing) {
 					script.swingX = lvl.swingX;
 					script.swingY = lvl.swingY;
@@ -1790,7 +1791,7 @@ public class main : MonoBehaviour {
 		} else {
 			stage = choice_ANQ;
 		}
-		if (doprogressive_dynamic && progress[1] == 4) {
+		if (doprogressive_dynamic && progress[0] == dock && progress[1] == 4) {
 			if (COMP()[dock][4] > 0) {
 				COMP()[dock][4]--;
 			}
@@ -1823,7 +1824,7 @@ public class main : MonoBehaviour {
 		} else {
 			stage = choice_ANQ;
 		}
-		if (doprogressive_dynamic && progress[1] == 4) {
+		if (doprogressive_dynamic && progress[0] == dock && progress[1] == 4) {
 			COMP()[dock][4]++;
 			progress[2] = COMP()[dock][4];
 		} else if (COMP()[dock][stage] < 10) {
@@ -2054,9 +2055,10 @@ public class main : MonoBehaviour {
 			}
 		}
 		txt += "</color>";
-		// UPPER upper-cases index 0, so the text must start with a visible character and not with
-		// a tag.
-		txt = UPPER(txt, txt.Substring(0, 1).ToUpper());
+		// UPPER upper-cases index 0, so it is handed the text after the leading tags.
+		int first = 0;
+		while (txt[first] == '<') first = txt.IndexOf('>', first) + 1;
+		txt = txt.Substring(0, first) + UPPER(txt.Substring(first), txt.Substring(first, 1).ToUpper());
 		txt = txt.Insert(0, "<color=#80FFFF>");
 		_tekst_UI.SetText(txt, true);
 	}

@@ -14,7 +14,7 @@ public class movinggondola : MonoBehaviour
         gondola.transform.position = startpoint.position;
         S = DOTween.Sequence();
         // Yoyo loops forever, going start to end and back, each leg taking time seconds.
-        S.Append(gondola.transform.parent.transform.DOMove(endpoint.position, time).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo));
+        S.Append(gondola.transform.parent.transform.DOMove(endpoint.position, time).SetEase(Ease.Linear)).SetLoops(-1, LoopType.Yoyo);
     }
 
     public void Spause()

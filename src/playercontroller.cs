@@ -770,9 +770,9 @@ public class playercontroller : MonoBehaviour
     {
 
 
-        // Moving less than 0.01 vertically since last frame also counts as grounded, which covers
-        // ledges the short ray misses.
-        if (Mathf.Abs(player.transform.position.y - lastY) < 0.01)
+        // Moving less than 0.01 vertically since last frame, with no vertical speed, also counts as
+        // grounded, which covers ledges the short ray misses.
+        if (Mathf.Abs(player.transform.position.y - lastY) < 0.01 && Mathf.Abs(RBplayer.velocity.y) < 0.01)
         {
             grounded = true;
         }
@@ -824,9 +824,9 @@ public class playercontroller : MonoBehaviour
         }
         else
         {
-            // Landing tracking is armed only once the feet are more than 2 units above the ground.
-            // Only after that does touching ground clear is_jumping.
-            if (hitrealdistance - emoToGround > 2)
+            // Landing tracking is armed only once a jump takes the feet more than 2 units above the
+            // ground. Only after that does touching ground clear is_jumping.
+            if (is_jumping && hitrealdistance - emoToGround > 2)
             {
                 do_check_is_jumping = true;
             }

@@ -29,10 +29,10 @@ public class singlecariage : MonoBehaviour
     {
         S1 = DOTween.Sequence();
         S1
-            .Append(this.transform.DOLocalMove(to.transform.localPosition, time)).SetEase(Ease.Linear)
-            .Append(this.transform.DOLocalRotate(new Vector3(0, 180, 0), 3)).SetEase(Ease.Linear)
-            .Append(this.transform.DOLocalMove(from.transform.localPosition, time)).SetEase(Ease.Linear)
-            .Append(this.transform.DOLocalRotate(new Vector3(0, 0, 0), 3)).SetEase(Ease.Linear)
+            .Append(this.transform.DOLocalMove(to.transform.localPosition, time).SetEase(Ease.Linear))
+            .Append(this.transform.DOLocalRotate(new Vector3(0, 180, 0), 3).SetEase(Ease.Linear))
+            .Append(this.transform.DOLocalMove(from.transform.localPosition, time).SetEase(Ease.Linear))
+            .Append(this.transform.DOLocalRotate(new Vector3(0, 0, 0), 3).SetEase(Ease.Linear))
             .SetLoops(-1, LoopType.Restart);
     }
 }

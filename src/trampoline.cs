@@ -208,15 +208,17 @@ public class trampoline : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
                 playercontroller.shownavigator = false;
                 playercontroller.LeftJoystick.forcemouseup();
                 main.ToggleVisible(main.ui_controls,false);
-                // Walking in opens the pad if needed; moveto is also called directly, so the walk
-                // can start twice when the pad opens here.
+                // Walking in opens the pad if needed, and openup then starts the walk; an open pad
+                // starts it here.
                 if (!open)
                 {
                     open = true;
                     openup(true, 1f);
                 }
-
-                moveto();
+                else
+                {
+                    moveto();
+                }
                 rotateto();
             }
         }

@@ -16,10 +16,9 @@ public class treegen : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        tree = new List<GameObject>();
         for (int i = 0; i < nr; i++)
         {
-            // The list is created anew on each pass, so afterwards it holds only the last tree.
-            tree = new List<GameObject>();
             GameObject go1;
             go1 = Instantiate(prefabs[0], transform.position, Quaternion.identity, transform) as GameObject;
             tree.Insert(tree.Count, go1);
@@ -29,7 +28,7 @@ public class treegen : MonoBehaviour
             go1.transform.localPosition = new Vector3(Random.Range(-w,w), 0, Random.Range(-h,h));
             go1.transform.localScale = new Vector3(rand, rand, rand);
             // Cancels the parent's x tilt so the trees stand upright.
-            go1.transform.localRotation = Quaternion.Euler(-transform.eulerAngles.x, 0,-transform.eulerAngles.x);
+            go1.transform.localRotation = Quaternion.Euler(-transform.eulerAngles.x, 0, 0);
             go1.transform.localRotation *= Quaternion.AngleAxis(Random.Range(-180, 180), Vector3.up);
         }
     }

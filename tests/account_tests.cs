@@ -145,6 +145,9 @@ public class account_tests : IClassFixture<gameserver>, IDisposable
         var log = enter("but_login", "ben1", "pass1") + testhost.play("wait 1");
         Assert.Contains("UnityWebRequest http://127.0.0.1:9/login.php", log);
         Assert.False(DBManager.LoggedIn);
+        Assert.Equal("Failed", message);
+        enter("but_register", "ben2", "pass1", "3");
+        Assert.Equal("Failed", message);
     }
 
     [Fact]

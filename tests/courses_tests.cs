@@ -153,6 +153,8 @@ public class courses_tests
         Assert.Equal(new Vector3(0, 0, 0.75f), pc.VEL_CONSTANT);   // pointer (0,0,1) * 0.5 * 1.5 at full stick
         Assert.Equal("ski", pc.ingame_walk);
         pc.LeftJoystick.forcemouseup();
+        testhost.play("exit PLAY1/holder/ingame", "wait 0.1", "enter PLAY1/holder/ingame"); // the game stops mid-ride
+        Assert.Equal("walk", pc.ingame_walk);
 
         testhost.play("land PLAY1/holder/obstacles/rock1");
         Assert.True(pc.freezejoystick);
@@ -160,6 +162,7 @@ public class courses_tests
         testhost.play("wait 3.5");
         Assert.False(pc.freezejoystick);
         Assert.Equal(testhost.find("PLAY1/holder/startpoint").transform.position, pc.player.transform.position);
+        Assert.All(testhost.find("PLAY1/holder/trees").GetComponent<treegen>().tree, t => Assert.True(Vector3.Angle(t.transform.up, Vector3.up) < 0.1f));
 
         testhost.play("enter PLAY1/holder/finish", "wait 1.5");
         Assert.False(testhost.main.ui_controls.activeSelf);

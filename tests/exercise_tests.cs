@@ -169,6 +169,13 @@ public class exercise_tests
         Assert.Equal(11, m.completed[0][4]);
         Assert.Equal(11, m.progress[2]);
         Assert.Equal(1, m.completed[0][2]);
+        // Replaying a stage of an earlier level while the current one is at its exam.
+        m.progress = new[] { 1, 4, 3 };
+        m.up();
+        m.up();
+        m.down();
+        Assert.Equal(new[] { 10, 0, 2, 0, 11 }, m.completed[0]);
+        Assert.Equal(new[] { 1, 4, 3 }, m.progress);
 
         // mistakes_max mistakes take a point off the stage, also from no points at all.
         m.doprogressive_dynamic = false; m.pick = 2;

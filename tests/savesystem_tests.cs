@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +47,23 @@ public class savesystem_tests
 
         SaveSystem.delete();
         Assert.False(SaveSystem.checkifsaved());
+    }
+
+    [Serializable]
+    class notsaved
+    {
+        public static bool built;
+        [OnDeserialized] void done(StreamingContext c) => built = true;
+    }
+
+    [Fact]
+    public void a_save_file_naming_another_type_is_refused_before_it_is_built()
+    {
+        sleepingmain();
+        Directory.CreateDirectory(Application.persistentDataPath);
+        using (var f = File.Create(Application.persistentDataPath + "/conf.emo"))
+            new BinaryFormatter().Serialize(f, new notsaved());
+        Assert.Throws<SerializationException>(() => SaveSystem.LoadPlayer());
+        Assert.False(notsaved.built);
     }
 }

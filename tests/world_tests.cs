@@ -57,6 +57,10 @@ public class world_tests
         pc.player.transform.position += Vector3.up; // in the air, as physics would have it
         testhost.play("key J");
         Assert.Equal(2, jumps());
+        pc.RBplayer.velocity = new Vector3(0, 3, 0); // rising, on frames with no physics step
+        testhost.play("wait 0.1", "key J");
+        Assert.Equal(2, jumps());
+        pc.RBplayer.velocity = Vector3.zero;
 
         var before = cam.localPosition;
         testhost.play("swipe 100 0");

@@ -4,7 +4,7 @@
 // was made in, unless it is paused. Sequences drive their nested tweens and callbacks in
 // timeline order. As in DOTween: tweeners ease OutQuad by default and sequences Linear, a
 // tween reads its start value when it starts (inside a sequence: when the sequence reaches
-// it), a finished tween is killed, nested endless loops become int.MaxValue loops, and the
+// it), a finished tween is killed, a nested tween's endless loops become one loop, and the
 // control methods are extension methods that do nothing on null or killed tweens.
 using System;
 using System.Collections.Generic;
@@ -154,7 +154,7 @@ namespace DG.Tweening
 			if (t != null)
 			{
 				if (!t.active || t.parent != null || t == this) return false;
-				if (t.loops < 0) t.loops = int.MaxValue;
+				if (t.loops < 0) t.loops = 1;
 				t.parent = this; t.locked = true;
 			}
 			float end = t == null ? at : (float)(at + t.fullDuration);

@@ -87,6 +87,7 @@ namespace UnityEngine.UI
 			get => _isOn;
 			set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
 		}
+		public void SetIsOnWithoutNotify(bool v) => _isOn = v;
 		public void OnPointerClick(PointerEventData eventData) { if (interactable && isActiveAndEnabled) isOn = !isOn; }
 	}
 
