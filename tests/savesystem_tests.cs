@@ -60,7 +60,6 @@ public class savesystem_tests
     public void a_save_file_naming_another_type_is_refused_before_it_is_built()
     {
         sleepingmain();
-        Directory.CreateDirectory(Application.persistentDataPath);
         using (var f = File.Create(Application.persistentDataPath + "/conf.emo"))
             new BinaryFormatter().Serialize(f, new notsaved());
         Assert.Throws<SerializationException>(() => SaveSystem.LoadPlayer());
