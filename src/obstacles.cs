@@ -84,6 +84,6 @@ public class obstacles : MonoBehaviour
     int ran()
     {
         // Returns -1 or 1, since the integer Range excludes 2.
-        return (int)((Random.Range(0, 2) * 2) - 1);
+        return (Random.Range(0, 2) * 2) - 1;
     }
 }
