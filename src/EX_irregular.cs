@@ -233,7 +233,7 @@ public void genitems(int grid)
                 Vector3 pos = new Vector3((j - (cols - 1) / 2) * spacingX, (i - (rows - 1) / 2) * spacingY, 0);
                 Quaternion rot = Quaternion.identity;
 
-                GameObject newObject = Instantiate(ori, container.transform.position, rot, container.transform) as GameObject;
+                GameObject newObject = Instantiate(ori, container.transform.position, rot, container.transform);
                 newObject.transform.localPosition = pos;
                 newObject.SetActive(true);
                 items.Insert(items.Count, newObject);
@@ -416,7 +416,7 @@ public void genitems(int grid)
         {
             // The int overloads exclude the upper bound, so offsets are x and z in -4..3 and y in
             // 2..5.
-            GameObject f = Instantiate(main.effects[3], main.playercontroller.player.transform.position + new Vector3(Random.Range(-4, 4), Random.Range(2, 6), Random.Range(-4, 4)), Quaternion.identity, container.transform) as GameObject;
+            GameObject f = Instantiate(main.effects[3], main.playercontroller.player.transform.position + new Vector3(Random.Range(-4, 4), Random.Range(2, 6), Random.Range(-4, 4)), Quaternion.identity, container.transform);
             DG.Tweening.Sequence s = DOTween.Sequence();
             s.AppendInterval(Random.Range(0f, 2.5f)).AppendCallback(() =>
                 {

@@ -20,7 +20,7 @@ public class treegen : MonoBehaviour
         for (int i = 0; i < nr; i++)
         {
             GameObject go1;
-            go1 = Instantiate(prefabs[0], transform.position, Quaternion.identity, transform) as GameObject;
+            go1 = Instantiate(prefabs[0], transform.position, Quaternion.identity, transform);
             tree.Insert(tree.Count, go1);
 
             float rand = Random.Range(minscale, maxscale );
