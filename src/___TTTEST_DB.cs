@@ -105,7 +105,7 @@ LOGIN.CallRegister();
         DBManager.genemptycompleted();
         for (k = 0; k < 6; k++)
         {
-            targ(true)[k][0] = (int)Random.Range(0, 10);
+            targ(true)[k][0] = Random.Range(0, 10);
             if (targ(true)[k][0] > flip) { targ(true)[k][0] = 10; }
             print("gen 10 " + m);
             for (m = 0; m < 5; m++)
@@ -116,7 +116,7 @@ LOGIN.CallRegister();
                 }
             }
 
-            targ(false)[k][0] = (int)Random.Range(0, 10);
+            targ(false)[k][0] = Random.Range(0, 10);
             if (targ(false)[k][0] > flip) { targ(false)[k][0] = 10; }
             for (m = 0; m < 4; m++)
             {
