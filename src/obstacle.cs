@@ -14,9 +14,9 @@ public class obstacle : MonoBehaviour
         {
             // The scale falls between 2 × minscale and minscale + maxscale; with defaults, 3 to
             // 6.5.
-            float minus = minscale + Random.Range(minscale,maxscale);
+            float scale = minscale + Random.Range(minscale,maxscale);
 
-            gameObject.transform.localScale = new Vector3(minus, minus, minus);
+            gameObject.transform.localScale = new Vector3(scale, scale, scale);
         }
     }
 
