@@ -43,10 +43,10 @@ public class genborders : MonoBehaviour
                 (dir2.z / dups) * i
                 );
 
-            GameObject clone1 = Instantiate(ori, obj2a.transform.position + pos2, Quaternion.identity, transform);
-            clone1.GetComponent<trackshroom>().track = track;
-            clone1.GetComponent<trackshroom>().force = new Vector3(-5, 0, 0);
-            OBJ2.Insert(OBJ2.Count, clone1);
+            GameObject clone2 = Instantiate(ori, obj2a.transform.position + pos2, Quaternion.identity, transform);
+            clone2.GetComponent<trackshroom>().track = track;
+            clone2.GetComponent<trackshroom>().force = new Vector3(-5, 0, 0);
+            OBJ2.Insert(OBJ2.Count, clone2);
         }
         // The marker objects only define the lines and are hidden once the clones exist.
         obj1a.SetActive(false);
